@@ -1,0 +1,20 @@
+using GaltaNex.LADDERDEFS;
+
+
+
+namespace GaltaNex.LADDER
+{
+	/// <summary>
+	/// Jump or call box, 70x40 units.
+	/// </summary>
+	public class InstrJumpCall : ObjInstr
+	{
+		public const int NumCEndr = 2;
+		public const int NumLetra = 1;
+		public InstrJumpCall()
+		{
+			Width = 70;
+			Height = 40;
+		}
+	}
+}
