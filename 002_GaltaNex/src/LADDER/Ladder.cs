@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using GaltaNex.TALNELIA.GBL;
+using static GaltaNex.TALNELIA.GBL;
 using GaltaNex.TALNELIA;
 using GaltaNex.LADDERDEFS;
 using GaltaNex.LADDER.DESENHA;
@@ -1969,10 +1969,10 @@ namespace GaltaNex.LADDER
       linlad.InsertInstr(new Opc_NULL()                                   ,5);
       linlad.InsertInstr(new Opc_TMRCTD(endr,tipoTimer,preset,efetivo)    ,6);
       linlad.InsertInstr(new Opc_NULL(TTipoNull.INILIN)                   ,7);
-      linlad.InsertInstr(new Opc_OUT(TTipoOUT.COIL,     -1)               ,8);
+      linlad.InsertInstr(new Opc_OUT(TTipoOUT.OUTP,     -1)               ,8);
       linlad.InsertInstr(new Opc_NULL()                                   ,9);
       linlad.InsertInstr(new Opc_NULL(TTipoNull.INILIN)                   ,10);
-      linlad.InsertInstr(new Opc_OUT(TTipoOUT.COIL,     -1)               ,11);
+      linlad.InsertInstr(new Opc_OUT(TTipoOUT.OUTP,     -1)               ,11);
       linlad.InsertInstr(new Opc_NULL()                                   ,12);
       // The cursor is put on the timer itself, index 6.
       Cursor.Move(6);
@@ -1988,7 +1988,7 @@ namespace GaltaNex.LADDER
       for(int i=1;i<=numPolos;i++)
       {
         linlad.InsertInstr(new Opc_NULL(TTipoNull.INILIN)           ,k);k++;
-        linlad.InsertInstr(new Opc_OUT(TTipoOUT.COIL,     -1)       ,k);k++;
+        linlad.InsertInstr(new Opc_OUT(TTipoOUT.OUTP,     -1)       ,k);k++;
         linlad.InsertInstr(new Opc_NULL()                           ,k);k++;
       }
       Cursor.Move(1);
@@ -2004,7 +2004,7 @@ namespace GaltaNex.LADDER
       for(int i=1;i<=numEntr;i++)
       {
         linlad.InsertInstr(new Opc_NULL(TTipoNull.INILIN)           ,k);k++;
-        linlad.InsertInstr(new Opc_OUT(TTipoOUT.COIL,     -1)       ,k);k++;
+        linlad.InsertInstr(new Opc_OUT(TTipoOUT.OUTP,     -1)       ,k);k++;
         linlad.InsertInstr(new Opc_NULL()                           ,k);k++;
       }
       Cursor.Move(1);

@@ -1,12 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using GU = GaltaNex.TALNELIA.GBL.Util;
 using LDEFS = GaltaNex.LADDERDEFS;
-using INTFLADDER = GaltaNex.Interfaces.Ladder;
-using CPU = GaltaNex.TALNELIA.DRV.CPU;
-using DevelopCpuNormal = GaltaNex.TALNELIA.DEVELOP.PROJETOCPU;
-using GI = GaltaNex.TALNELIA.DEVELOP.GERARINSTR;
 
 namespace GaltaNex.LADDER
 {

@@ -74,10 +74,10 @@ namespace GaltaNex.LADDER
 		/// Marks the instruction as drawn as a parallel and records the vertical span ParHeight to
 		/// draw.
 		/// </summary>
-		public void SETParalelo (int h)
+		public void SETParalelo (GaltaNex.LADDERDEFS.TTipoNull h)
 		{
 			fdespar = true;
-			ParHeight = h;
+			ParHeight = (int)h;
 		}
 
 		public void RESParalelo ()

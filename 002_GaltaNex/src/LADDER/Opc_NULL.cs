@@ -69,10 +69,10 @@ namespace GaltaNex.LADDER
 
         //' PARALELO
 
-        public void SETParalelo(int h)
+        public void SETParalelo(TTipoNull h)
         {
             fdespar = true;
-            ParHeight = h;
+            ParHeight = (int)h;
         }
 
         public void RESParalelo()

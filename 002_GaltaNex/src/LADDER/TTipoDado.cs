@@ -1,7 +1,6 @@
 #region Area de using
 using System.Windows.Forms;
 
-using Comunic;
 
 #endregion
 namespace GaltaNex.LADDER

@@ -69,13 +69,17 @@ namespace GaltaNex.LADDERDEFS
 	public enum			TTipoCTT : Int16 {
 					LDC		= 1,
 					ANDC	= 2,
-					ORC		= 3}
+					ORC		= 3,
+					//contato que abre o ramo paralelo fechado (Paralelo.FimParalelo)
+					NTERM	= LDC}
 	public enum			TTipoOUT : Int16 {OUTP		= 6,
 					MONU 	= 7,
 					MOND	= 8,
 					FLIP	= 9,
 					OSET	= 10,
-					ORST	= 11}
+					ORST	= 11,
+					//bobina do ramo paralelo fechado (Paralelo.FimParalelo)
+					NTERM	= OUTP}
 	public enum			TTmrCtd : Int16 {
 					TMRUP10		= 1,
 					TMRDN10		= 2,
@@ -97,7 +101,11 @@ namespace GaltaNex.LADDERDEFS
 	}
 	public enum			TTipoNull : Int16 {
 					NINILIN				= 0,
-					INILIN				= 1
+					INILIN				= 1,
+					//altura (pixels) da linha vertical do paralelo: SETParalelo
+					PAR2				= 56,
+					PAR3				= 84,
+					PARFIM				= 56
 					}
 	/// <summary>
 	/// Editor-side opcodes, distinct from TOpcodePLC; the two-register dialog accepts only MOV

@@ -556,7 +556,7 @@ namespace GaltaNex.TALNELIA
 			//ladders
 			bool iscortesolda = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.CORTESOLDA);
 			bool ismd30 = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.MD30);
-			bool ispietro = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.PIETRO);
+			bool ispietro = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.DALROLIO);
 			bool issex = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.S3000);
 
 			// Buffer index 0 corresponds to controller address EndrProg-MAXBUFFER, or EndrProg-512

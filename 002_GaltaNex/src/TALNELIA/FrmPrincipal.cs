@@ -1026,7 +1026,7 @@ namespace GaltaNex.TALNELIA
             if (GBL.ArqProjIni != "") ComandoLeProjeto(GBL.ArqProjIni);
 
             // Instancia e configura comm com CPU
-            drvcomm = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.SLAVE);
+            drvcomm = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.PLCPG);
 
             PreencheListLadders(0);
 
@@ -1813,7 +1813,7 @@ namespace GaltaNex.TALNELIA
             if (fmonit) return false;
             GBL.Log.Msg = "ComandoSalvaEEPROM";
 
-            DrvCommModBus drv = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.SLAVE);
+            DrvCommModBus drv = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.PLCPG);
 
             bool r = drv.AbrePortComm(GBL.Prj.Opcoes.nPortComm, GBL.Prj.Opcoes.nBaudRate, false, GBL.Prj.Opcoes.nTimeout, GBL.Prj.Opcoes.nTempoLinhaMuda);
             if (r)
@@ -2962,7 +2962,7 @@ namespace GaltaNex.TALNELIA
 
 		private void cmdModem_Click(object sender, System.EventArgs e)
 		{
-            DrvCommModBus drv = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.SLAVE);
+            DrvCommModBus drv = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.PLCPG);
 
             // The port is opened with the modem flag set to true and then closed straight away.
             // The result is not checked.

@@ -76,7 +76,7 @@ namespace GaltaNex.TALNELIA
             Prj = new Projeto();
 			// Driver is created with address 1 for the CPU equipment type; Finalizacao releases it
 			// by setting it to null.
-			DrvComm   = new DrvCommModBus(1, DrvCommModBus.TTipoEqp.CPU);
+			DrvComm   = new DrvCommModBus(1, DrvCommModBus.TTipoEqp.PLCPG);
             ArqProjIni = arqprojini;
 		}
 

@@ -8,10 +8,6 @@ using System.IO;
 
 using GaltaNex.LADDERDEFS;
 using GaltaNex.LADDER;
-using GaltaNex.IHMGRAF;
-using GaltaNex.COMP.COMMDRIVER;
-using GaltaNex.TEXTEDIT;
-using GaltaNex.LIST;
 using GaltaNex.UTIL;
 
 namespace GaltaNex.TALNELIA
@@ -695,7 +691,7 @@ namespace GaltaNex.TALNELIA
             // cria 1a. tela
             CodModelo = clsModeloIHM.TCodModeloIHM.FR003;
             modelo = Projeto.ModelosIHM.GetModelo(CodModelo);
-            AddTela(new Tela(modelo, Tela.TTipoTela.APRESENTACAO, "Apresentação"));
+            AddTela(new Tela(modelo, Tela.TTipoTela.Apresentacao, "Apresentação"));
             falterado = false;
         }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using GaltaNex.CAMPO;
-using GaltaNex.IO;
 
 namespace GaltaNex.TALNELIA
 {
@@ -182,6 +180,7 @@ namespace GaltaNex.TALNELIA
 			modihm = ModIhm;
 			tipotela = TipoTela;
 			texto = Texto;
+			nome = Nome;
 			carsinc = 0;
 			endr = 0;
 			InitHabLin();

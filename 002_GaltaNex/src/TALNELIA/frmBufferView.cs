@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using GaltaNex.UTIL;
 using GaltaNex.LADDERDEFS;
-using GaltaNex.Wmodbus;
-using GaltaNex.ws;
 
 namespace GaltaNex.TALNELIA
 {

@@ -323,7 +323,7 @@ namespace GaltaNex.TALNELIA
 			PreencheCampos();
 
 			fautodetect = false;
-			drvcomm = new COMMDRIVER.DrvCommModBus(GBL.Prj.CfgPLC.SlaveAddr, DrvCommModBus.TTipoEqp.KComm0);
+			drvcomm = new COMMDRIVER.DrvCommModBus(GBL.Prj.CfgPLC.SlaveAddr, DrvCommModBus.TTipoEqp.PLCPG);
 			drvcomm.SetTimeout(200);
 			
 		}

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using GaltaNex.COMMDRIVER;
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDERDLL;
 using GaltaNex.UTIL;
 
 namespace GaltaNex.TALNELIA
@@ -790,6 +789,7 @@ namespace GaltaNex.TALNELIA
 			// project.
 			lstModIHM.InicializaList();
 			lstModCPU.InicializaList();
+			lstModCPU.SelectedIndexChanged += new System.EventHandler(this.lstModCPU_SelectedIndexChanged);
 
 			PreencheCampos();
 			txtEntradaIni.SelectionStart = 0;
@@ -1167,7 +1167,7 @@ namespace GaltaNex.TALNELIA
 			// The port is opened at the speed in the program options, not the speed chosen in the
 			// list. The controller is still listening at its current speed when the new one is
 			// sent.
-			DrvCommModBus m_DrvModBus = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.SLAVE);
+			DrvCommModBus m_DrvModBus = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.PLCPG);
 			if (!m_DrvModBus.AbrePortComm(GBL.Prj.Opcoes.nPortComm, GBL.Prj.Opcoes.nBaudRate,
 																		false, GBL.Prj.Opcoes.nTimeout,
 																		GBL.Prj.Opcoes.nTempoLinhaMuda))

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using GaltaNex.LADDER;
 using GaltaNex.LADDERDEFS;
 
-using Comunic;
 #endregion
 
 namespace GaltaNex.TALNELIA

@@ -71,7 +71,7 @@ namespace GaltaNex.TALNELIA
 			this.txtTag = new System.Windows.Forms.TextBox();
 			this.lblTag = new System.Windows.Forms.Label();
 			this.lblURegistro = new System.Windows.Forms.Label();
-			this.txtEndr = new GaltaNex.UTIL.TextEndrHexa(this.components);
+			this.txtEndr = new GaltaNex.TALNELIA.TextEndrHexa(this.components);
 			this.SuspendLayout();
 			// 
 			// lblConst

@@ -76,7 +76,7 @@ namespace GaltaNex.TALNELIA
 			this.opcOSET = new System.Windows.Forms.RadioButton();
 			this.lblEndr = new System.Windows.Forms.Label();
 			this.opcOUTP = new System.Windows.Forms.RadioButton();
-			this.txtEndr = new GaltaNex.TextEndrHexa(this.components);
+			this.txtEndr = new GaltaNex.TALNELIA.TextEndrHexa(this.components);
 			this.txtDescr = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.txtTag = new System.Windows.Forms.TextBox();

@@ -55,7 +55,7 @@ namespace GaltaNex.TALNELIA
 		{
 			this.components = new System.ComponentModel.Container();
 			this.lblEndr = new System.Windows.Forms.Label();
-			this.txtEndr = new GaltaNex.TextEndrHexa(this.components);
+			this.txtEndr = new GaltaNex.TALNELIA.TextEndrHexa(this.components);
 			this.SuspendLayout();
 			// 
 			// lblEndr
@@ -108,7 +108,7 @@ namespace GaltaNex.TALNELIA
 		{
 			this.linlad = LinLad;
 
-			this.instr = linlad.GetInstr(posInstr);
+			this.instr = (ObjInstr)linlad.GetInstr(posInstr);
 
 			txtEndr.Opcode = instr.OpCode; 
 

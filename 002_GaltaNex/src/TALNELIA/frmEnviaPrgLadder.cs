@@ -145,7 +145,7 @@ namespace GaltaNex.TALNELIA
 			fcommrede = fCommRede;
 			// The send begins on the first timer tick, once the dialog has been shown.
 			tmrInicioEnvia.Enabled = true;
-			mb = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.TERESA);
+			mb = new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm, DrvCommModBus.TTipoEqp.PLCPG);
 		}	// InicializaFRM
 
 		/// <summary>

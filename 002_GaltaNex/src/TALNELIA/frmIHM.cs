@@ -3,10 +3,9 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using cModeloIHM;
-using cModeloCPU;
-using cCampo;
-using Projeto;
+using static GaltaNex.TALNELIA.clsModeloIHM;
+using static GaltaNex.TALNELIA.cModeloCPU;
+using static GaltaNex.TALNELIA.Projeto;
 
 namespace GaltaNex.TALNELIA
 {
@@ -680,7 +679,7 @@ namespace GaltaNex.TALNELIA
 			// The field is added first, at the cursor position, so the dialog can edit it in
 			// place. If the dialog is cancelled or the field would overflow the line, it is
 			// removed again.
-			Campo campo = new Campo((cCampo.FuncaoCampo.TCodFuncCampo)0,(Campo.TModo)0,0, nlin, ncol);
+			Campo campo = new Campo((FuncaoCampo.TCodFuncCampo)0,(Campo.TModo)0,0, nlin, ncol);
             TelaAtual.AddCampo(campo);
 
             nCampoAtual   = TelaAtual.NumCampos-1;

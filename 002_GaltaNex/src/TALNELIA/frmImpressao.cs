@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using GaltaNex.LADDER;
 using GaltaNex.LADDER.DESENHA;
-using GaltaNex.LADDER.DESENHA.Defs;
+using static GaltaNex.LADDER.DESENHA.Defs;
 
 namespace GaltaNex.TALNELIA
 {

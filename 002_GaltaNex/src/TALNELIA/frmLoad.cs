@@ -161,7 +161,7 @@ namespace GaltaNex.TALNELIA
 			f_modbus=fmodbus;
 			nportcomm = GBL.Prj.Opcoes.nPortComm;
 			if (f_modbus){
-				    mb=new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm,DrvCommModBus.TTipoEqp.SLAVE);
+				    mb=new DrvCommModBus(GBL.Prj.Opcoes.EndrPLCComm,DrvCommModBus.TTipoEqp.PLCPG);
 				    this.Text+=" - via ModBus.";
 			    } else {
 				    drvcomm=new DrvComm();

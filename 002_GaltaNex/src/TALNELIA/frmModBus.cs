@@ -310,7 +310,7 @@ namespace GaltaNex.TALNELIA
             // Lets the message paint before the driver object is built.
             Application.DoEvents();
 
-            mb = new DrvCommModBus(1,DrvCommModBus.TTipoEqp.TCM180_EQUIP);
+            mb = new DrvCommModBus(1,DrvCommModBus.TTipoEqp.PLCPG);
 
             lblMsg.Text = "Aguardando Abre Porta Commm...";
             // The port settings are only stored here; the port opens from cmdAbrePortComm_Click.
@@ -448,7 +448,7 @@ namespace GaltaNex.TALNELIA
                 DrvCommModBus.TFunction nFuncCode = mb.ADU_Rx.FunctionCode;
                 switch (nFuncCode)
 	            {
-                    case DrvCommModBus.TFunction.ReadMultipleRegisters:
+                    case DrvCommModBus.TFunction.READ_MULTIPLE_REGISTERS:
                         for (int i = 0; i < mb.ADU_Rx.nRegs; i++)
                         {
                             lblRegsResp.Text += Conv.CHex((byte)mb.ADU_Rx.Val_Regs[i]) + " ";

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDER.OBJETOS;
 
 namespace GaltaNex.LADDER.DESENHA
 {

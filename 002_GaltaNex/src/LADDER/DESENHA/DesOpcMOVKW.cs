@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDER.OBJETOS;
 
 namespace GaltaNex.LADDER.DESENHA
 {

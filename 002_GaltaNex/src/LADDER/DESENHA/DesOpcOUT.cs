@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDER.OBJETOS;
 
 namespace GaltaNex.LADDER.DESENHA
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDER.OBJETOS;
 
 
 namespace GaltaNex.LADDER.DESENHA

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using GaltaNex.LADDERDEFS;
-using GaltaNex.LADDER.OBJETOS;
 
 namespace GaltaNex.LADDER.DESENHA
 {

@@ -2,8 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
-using GaltaNex.TALNELIA.GBL;
-using GaltaNex.TALNELIA.DEVELOP.PROJETOCPU;
+using static GaltaNex.TALNELIA.GBL;
 
 namespace GaltaNex.TALNELIA.PROJETO.CPU
 {
