@@ -25,8 +25,8 @@ namespace GaltaNex.TALNELIA
 				while(linhaaux != null)
 				{
 					// The key is everything before the last '='. An empty key or a line starting
-					// with an apostrophe is skipped. Key and value are upper-cased, so the project
-					// path is stored upper-cased.
+					// with an apostrophe is skipped. Key and value are upper-cased, except the
+					// project path, whose case a file system may tell apart.
 					int pos = linhaaux.LastIndexOf('=');
 					if(pos > 0 && linhaaux[0] != '\'')
 					{
@@ -35,6 +35,7 @@ namespace GaltaNex.TALNELIA
 						switch(comando)
 						{
 							case "PATHPROJETO":
+								conteudo = linhaaux.Substring(pos+1).Trim();
 								if(conteudo != "")
 								{
 									if(Directory.Exists(conteudo))

@@ -560,7 +560,7 @@ namespace GaltaNex.TALNELIA
 			bool issex = (GBL.Prj.Cpu.CodModelo == cModeloCPU.TCodModeloCPU.S3000);
 
 			// Buffer index 0 corresponds to controller address EndrProg-MAXBUFFER, or EndrProg-512
-			// on PIETRO. Label addresses add EndrProg back to pos so that they hold controller
+			// on DALROLIO. Label addresses add EndrProg back to pos so that they hold controller
 			// addresses.
 			pos = ispietro ? (GBL.Prj.Cpu.Modelo.EndrProg - 512) : (GBL.Prj.Cpu.Modelo.EndrProg - MAXBUFFER);
 			foreach (Ladder objlad in GBL.Prj.Ladders) {
