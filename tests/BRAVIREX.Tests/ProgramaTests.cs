@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using GaltaNex.LADDER;
 using GaltaNex.LADDERDEFS;
 using GaltaNex.TALNELIA;
@@ -9,7 +11,7 @@ using Xunit;
 
 namespace BRAVIREX.Tests
 {
-	//o programa como TalneLia.Inicializacao o junta: GBL e um projeto novo num diretório temporário
+	//as classes do programa juntas como TalneLia.Inicializacao e frmConfigProjeto as juntam
 	public class ProgramaTests
 	{
 		static ProgramaTests()
@@ -21,12 +23,13 @@ namespace BRAVIREX.Tests
 			GBL.Prj = new Projeto();
 		}
 
-		static string NovoProjeto(string nome)
+		static string NovoProjeto(string nome, cModeloCPU.TCodModeloCPU modelo = cModeloCPU.TCodModeloCPU.GENERICO)
 		{
 			GBL.Prj.Inicializa(nome);
 			string dir = Path.Combine(Path.GetTempPath(), "bravirex-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			GBL.Prj.Opcoes.DiretorioProjeto = dir;
+			GBL.Prj.Cpu.CodModelo = modelo;
 			// como frmConfigProjeto.AtualizaDados
 			if (GBL.Prj.Ladders.Count == 0) GBL.Prj.Ladders.Add(new Ladder(0));
 			GBL.Prj.Ladder = (Ladder)GBL.Prj.Ladders[0];
@@ -34,25 +37,239 @@ namespace BRAVIREX.Tests
 			return dir;
 		}
 
-		static LinhaLadder NovaLinha(int apos)
+		static LinhaLadder NovaLinha()
 		{
-			int n = GBL.Prj.Ladder.InsereLinhaApos(apos);
+			int n = GBL.Prj.Ladder.InsereLinhaApos(GBL.Prj.Ladder.NumLinhas - 1);
 			return GBL.Prj.Ladder.GetLinhaLadder(n);
 		}
 
-		[Fact]
-		public void Explora()
+		static int Pos<T>(LinhaLadder l)
 		{
-			string dir = NovoProjeto("EXPL");
-			LinhaLadder l = NovaLinha(-1);
+			int i = 0;
+			while (!(l.GetInstr(i) is T)) i++;
+			return i;
+		}
+
+		static T Instr<T>(LinhaLadder l) { return (T)l.GetInstr(Pos<T>(l)); }
+
+		static byte[] Compila()
+		{
+			Assert.True(GBL.Prj.Buffer.Preenche());
+			return GBL.Prj.Buffer.Buff;
+		}
+
+		[Fact]
+		public void Projeto_SalvoEReaberto_TemAMesmaLadderEComentarios()
+		{
+			string dir = NovoProjeto("PRJ1");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NF, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OSET, 0x80);
+			LinhaLadder lt = NovaLinha();
+			GBL.Prj.Ladder.InsereTimer(lt, TTmrCtd.TMRUP100, 0, 0, 0);
+			Opc_TMRCTD tmr = Instr<Opc_TMRCTD>(lt);
+			GBL.Prj.Ladder.AltInstrTMRCTD(lt, Pos<Opc_TMRCTD>(lt), 3, TTmrCtd.CTDUP, 25, 0);
+			GBL.Prj.ListComentTMRCTD.AddComent(new Coment(3, "CONT1", "pecas"));
+			ArqPrj.Salva(false, false);
+			Assert.True(File.Exists(Path.Combine(dir, "PRJ1.PGL")));
+
+			GBL.Prj.Inicializa("PRJ1");
+			GBL.Prj.Opcoes.DiretorioProjeto = dir;
+			Assert.True(ArqPrj.Le());
+			Ladder lad = (Ladder)GBL.Prj.Ladders[0];
+			Assert.Equal(2, lad.NumLinhas);
+			Opc_CTT ctt = Instr<Opc_CTT>(lad.GetLinhaLadder(0));
+			Assert.Equal(TCTTNANF.NF, ctt.NANF);
+			Assert.Equal(5, ctt.Endr);
+			Opc_OUT saida = Instr<Opc_OUT>(lad.GetLinhaLadder(0));
+			Assert.Equal(TTipoOUT.OSET, saida.Tipo);
+			Assert.Equal(0x80, saida.Endr);
+			tmr = Instr<Opc_TMRCTD>(lad.GetLinhaLadder(1));
+			Assert.Equal(TTmrCtd.CTDUP, tmr.Tipo);
+			Assert.Equal(3, tmr.Endr);
+			Assert.Equal(25, tmr.Preset);
+			Assert.Equal("CONT1", GBL.Prj.ListComentTMRCTD.GetComent(3).Tag);
+		}
+
+		[Fact]
+		public void Buffer_CompilaContatoSaidaEFimDaLadder()
+		{
+			NovoProjeto("BUF");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x180);
+			byte[] b = Compila();
+			// LDC NA 005h = 05 0A; OUTP 180h = 80 43 (bits 8-9 do endereço no topo do opcode); KENDLADPLC
+			Assert.Equal(new byte[] { 0x05, 0x0A, 0x80, 0x43, 0xAA, 0x3F }, b.Take(6).ToArray());
+		}
+
+		[Fact]
+		public void Buffer_SalvaUSUeTXT()
+		{
+			string dir = NovoProjeto("ARQ");
+			LinhaLadder l = NovaLinha();
 			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
 			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
-			for (int i = 0; i < l.Count; i++) Console.WriteLine(((ObjInstr)l.GetInstr(i)).OpCode);
-			Assert.True(GBL.Prj.Ladder.VerifLinha(l));
-			ArqPrj.Salva(false, false);
-			Console.WriteLine(string.Join(",", Directory.GetFiles(dir)));
-			Assert.True(GBL.Prj.Buffer.Preenche());
-			for (int i = 0; i < 10; i++) Console.Write(GBL.Prj.Buffer.Buff[i].ToString("X2") + " ");
+			byte[] b = Compila();
+			string nome = Path.Combine(dir, "ARQ");
+			GBL.Prj.Buffer.SalvaArq(nome);
+			byte[] usu = File.ReadAllBytes(nome + ".USU");
+			Assert.Equal(b.Take(usu.Length).ToArray(), usu);
+			Assert.Equal("DB    005h, 00Ah, 080h, 003h", File.ReadAllLines(nome + ".TXT")[0]);
+		}
+
+		[Fact]
+		public void Paralelo_EmVoltaDaSaida_CriaBobinaQueOBufferCompila()
+		{
+			NovoProjeto("PAR");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			GBL.Prj.Ladder.Cursor.PosLin = 3;
+			GBL.Prj.Ladder.InsereParalelo(-1);
+			Opc_OUT nova = (Opc_OUT)l.GetInstr(Pos<Opc_FPAR>(l) - 2);
+			Assert.Equal(TTipoOUT.NTERM, nova.Tipo);
+			byte[] b = Compila();
+			// a bobina nova (sem endereço: 3FFh) sai como OUTP
+			Assert.Equal(new byte[] { 0x05, 0x0A, 0x01, 0x00, 0x80, 0x03, 0xFF, 0xC3, 0xAA, 0x3F }, b.Take(10).ToArray());
+		}
+
+		[Fact]
+		public void Paralelo_EmVoltaDoContato_DesenhaOInicioComAAlturaDeUmRamo()
+		{
+			NovoProjeto("PAR2");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			// cursor no nulo antes da saída: o início fica pendente, marcado com PAR2
+			GBL.Prj.Ladder.Cursor.PosLin = 2;
+			GBL.Prj.Ladder.InsereParalelo(-1);
+			Opc_NULL inicio = (Opc_NULL)l.GetInstr(2);
+			Assert.True(inicio.fDesPar);
+			Assert.Equal(56, inicio.ParHeight);
+		}
+
+		[Fact]
+		public void TrocaEndereco_DeContatoESaidaNaLinha()
+		{
+			NovoProjeto("TROCA");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 0x81);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x81);
+			Assert.Equal(2, GBL.Prj.Ladder.RefCrz.TrocaEndrLinhaContato(GBL.Prj.Ladder, 0, 0x81, 0x90));
+			Assert.Equal(0x90, Instr<Opc_CTT>(l).Endr);
+			Assert.Equal(0x90, Instr<Opc_OUT>(l).Endr);
+			Assert.True(GBL.Prj.Ladder.fAlterado);
+		}
+
+		[Fact]
+		public void IHM_CampoDeTelaDeFuncao_VaiParaOBuffer()
+		{
+			NovoProjeto("IHM");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			Tela tela = new Tela(GBL.Prj.Ihm.Modelo, Tela.TTipoTela.Funcao, "Funcao 0");
+			tela.AddCampo(new Campo(FuncaoCampo.TCodFuncCampo.CONTAD, Campo.TModo.WRITE, 2, 3, 4));
+			GBL.Prj.Ihm.AddTela(tela);
+			byte[] b = Compila();
+			// início da IHM: KINITELIHM, apresentação (80), texto da tela (80), sincronismo, campo
+			int p = GBL.Prj.Cpu.Modelo.EndrIHM - GaltaNex.TALNELIA.Buffer.MAXBUFFER + 2 + 80 + 80 + 1;
+			Assert.Equal(new byte[] { 3 * 20 + 4, 1, 9, 2 }, b.Skip(p).Take(4).ToArray());
+			Assert.Equal("######", Projeto.FuncoesCampos.GetFormato(FuncaoCampo.TCodFuncCampo.CONTAD));
+		}
+
+		[Theory]
+		[InlineData(cModeloCPU.TCodModeloCPU.CORTESOLDA)]
+		[InlineData(cModeloCPU.TCodModeloCPU.MD30)]
+		public void ModeloComTelasPadrao_TelasEPresetsNoBuffer(cModeloCPU.TCodModeloCPU modelo)
+		{
+			NovoProjeto("PADRAO", modelo);
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			byte[] presets;
+			if (modelo == cModeloCPU.TCodModeloCPU.CORTESOLDA) { PadraoCorteSolda.InitTelas(); presets = PadraoCorteSolda.PresetsPadrao; }
+			else { PadraoMD30.InitTelas(); presets = PadraoMD30.PresetsPadrao; }
+			Assert.Equal(6, GBL.Prj.Ihm.NumTelas);
+			Assert.Equal(Tela.TTipoTela.Apresentacao, GBL.Prj.Ihm.GetTela(0).TipoTela);
+			GBL.Prj.Ihm.Senha = 1234;
+			byte[] b = Compila();
+			Assert.Equal(new byte[] { 0, 0x12, 0x34 }, b.Skip(32 * 99).Take(3).ToArray());
+			Assert.Equal(presets, b.Skip(3328).Take(presets.Length).ToArray());
+			// as telas de função seguem a área fixa, texto de 80 caracteres
+			Assert.Equal(GBL.Prj.Ihm.GetTela(1).Texto, new string(b.Skip(32 * 112).Take(80).Select(c => (char)c).ToArray()));
+		}
+
+		[Fact]
+		public void Opcoes_GravadasEmPGLADDERCfg_SaoLidasDeVolta()
+		{
+			string dir = NovoProjeto("CFG");
+			string cfg = GBL.Cfg.PathTalneLia;
+			try
+			{
+				GBL.Cfg.PathTalneLia = dir + Path.DirectorySeparatorChar;
+				GBL.Prj.Opcoes.nPortComm = 3;
+				GBL.Prj.Opcoes.fHabManut = true;
+				GBL.Prj.Opcoes.EndrPLCComm = 0x1F;
+				Assert.True(ArqCFG.Salva());
+				GBL.Prj.Opcoes = new Opcoes(1, 1, 9600, 300, 100, "");
+				Assert.True(ArqCFG.Verifica());
+				Assert.Equal(3, GBL.Prj.Opcoes.nPortComm);
+				Assert.True(GBL.Prj.Opcoes.fHabManut);
+				Assert.Equal(0x1F, GBL.Prj.Opcoes.EndrPLCComm);
+				// o diretório de projetos volta com a caixa que tinha
+				Assert.Equal(dir, GBL.Prj.Opcoes.DiretorioProjeto);
+			}
+			finally { GBL.Cfg.PathTalneLia = cfg; }
+		}
+
+		static Control Controle(Control pai, string texto)
+		{
+			foreach (Control c in pai.Controls)
+				if (c.Text == texto || c.Name == texto) return c;
+			throw new Exception(texto);
+		}
+
+		[Fact]
+		public void DialogoTempCont_AlteraTipoPresetEComentario()
+		{
+			NovoProjeto("TMR");
+			LinhaLadder lt = NovaLinha();
+			GBL.Prj.Ladder.InsereTimer(lt, TTmrCtd.TMRUP100, 0, 0, 0);
+			Opc_TMRCTD tmr = Instr<Opc_TMRCTD>(lt);
+			using (var frm = new frmDadosTempCont(lt, Pos<Opc_TMRCTD>(lt), 0))
+			{
+				((RadioButton)Controle(frm, "CTDDN")).Checked = true;
+				Controle(frm, "txtPreset").Text = "120";
+				Controle(frm, "txtTag").Text = "CNT";
+				Controle(frm, "txtDescr").Text = "contagem";
+				Assert.True(frm.VerifFinaliza());
+			}
+			Assert.Equal(TTmrCtd.CTDDN, tmr.Tipo);
+			Assert.Equal(120, tmr.Preset);
+			Assert.Equal("contagem", GBL.Prj.ListComentTMRCTD.GetComent(0).Descr);
+			Assert.True(GBL.Prj.Ladder.fAlterado);
+		}
+
+		[Fact]
+		public void DialogoCampo_OkGravaFuncaoModoEPosicao()
+		{
+			NovoProjeto("CAMPO");
+			Campo campo = new Campo((FuncaoCampo.TCodFuncCampo)0, (Campo.TModo)0, 0, 0, 0);
+			using (var frm = new frmDadosCampo(campo))
+			{
+				((ComboBox)Controle(frm, "lstFuncao")).SelectedIndex = 4;
+				((ComboBox)Controle(frm, "lstModo")).SelectedIndex = 1;
+				frm.Controls.OfType<NumericUpDown>().Last().Value = 10;
+				Assert.False(frm.fOK);
+				frm.Show();
+				((Button)Controle(frm, "Ok")).PerformClick();
+				Assert.True(frm.fOK);
+			}
+			Assert.Equal(FuncaoCampo.TCodFuncCampo.VELOCIDADES, campo.Funcao);
+			Assert.Equal(Campo.TModo.WRITE, campo.Modo);
+			Assert.Equal(10, campo.Coluna);
 		}
 	}
 }
