@@ -51,7 +51,7 @@ namespace GaltaNex.COMMDRIVER
         private String nomedrv="", msgerr = "", nome_dev="";
         private bool fcancelcomm;
         private int ntimeout = 300, nportcomm, ntempo_linha_muda = 100, qtderegs;
-        private System.Timers.Timer tmrDelay, tmrCommTimeout, tmrTimeoutRx;
+        private System.Timers.Timer tmrDelay, tmrCommTimeout, tmrTimeoutRx, tmrPollRx;
         private bool ftimeout, ffimrx;
         private int ntentcomm;
         
@@ -219,11 +219,24 @@ namespace GaltaNex.COMMDRIVER
             ntentcomm = 3; //3x tentativa de reconexao máxima
             comm = new System.IO.Ports.SerialPort();
             comm.DataReceived += new SerialDataReceivedEventHandler(comm_DataReceived);
+            // O Mono nunca gera DataReceived: lá a recepção é verificada por timer e entregue ao
+            // mesmo tratador.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                tmrPollRx = new System.Timers.Timer(10);
+                tmrPollRx.AutoReset = false;
+                tmrPollRx.Elapsed += delegate
+                {
+                    try { if (comm.IsOpen && comm.BytesToRead > 0) comm_DataReceived(comm, null); }
+                    finally { tmrPollRx.Start(); }
+                };
+                tmrPollRx.Start();
+            }
         }
 
         void comm_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            if (fcommon)
+            if (fcommon || finitmodem)
             {
                 // Each arriving chunk stops the inter-byte gap timer and restarts it below, so the
                 // frame is only treated as finished after ntempo_linha_muda ms of silence.

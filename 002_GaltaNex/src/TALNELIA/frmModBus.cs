@@ -427,7 +427,7 @@ namespace GaltaNex.TALNELIA
             }
             BtBuffer bufdados = new BtBuffer(n);
             // Only the n parsed values are copied; the rest of Num is never sent.
-            Array.Copy(Num, bufdados.Buf, n);
+            for (int k = 0; k < n; k++) bufdados.Buf[k] = (byte)Num[k];
             mb.WriteMultipleRegisters(nAddr,bufdados);
             PreencheBufTx();
         }
