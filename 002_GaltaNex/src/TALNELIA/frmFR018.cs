@@ -42,7 +42,7 @@ namespace GaltaNex.TALNELIA {
 				lbl.BackColor = System.Drawing.Color.White;
 				lbl.Location = new System.Drawing.Point(22 + (i % 4) * 66, 150 + (i / 4) * 40);
 				lbl.Name = "label" + (i + 1);
-				lbl.Size = new System.Drawing.Size(60, 10);
+				lbl.Size = new System.Drawing.Size(60, 14);
 				lbl.TabIndex = i;
 				lbl.Tag = (0x100 + i).ToString("X3");
 				lbl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
