@@ -227,8 +227,12 @@ namespace BRAVIREX.Tests
 		static Control Controle(Control pai, string texto)
 		{
 			foreach (Control c in pai.Controls)
+			{
 				if (c.Text == texto || c.Name == texto) return c;
-			throw new Exception(texto);
+				if (c.Controls.Count > 0)
+					try { return Controle(c, texto); } catch (ArgumentException) { }
+			}
+			throw new ArgumentException(texto);
 		}
 
 		[Fact]
@@ -270,6 +274,46 @@ namespace BRAVIREX.Tests
 			Assert.Equal(FuncaoCampo.TCodFuncCampo.VELOCIDADES, campo.Funcao);
 			Assert.Equal(Campo.TModo.WRITE, campo.Modo);
 			Assert.Equal(10, campo.Coluna);
+		}
+
+		[Fact]
+		public void ConfigProjeto_ModeloEscolhidoAtualizaEnderecos()
+		{
+			using (var frm = new frmConfigProjeto(true))
+			{
+				((ListModelosCPU)Controle(frm, "lstModCPU")).CodSel = cModeloCPU.TCodModeloCPU.CORTESOLDA;
+				Assert.Equal("8C00", Controle(frm, "lblEndrIHM").Text);
+			}
+		}
+
+		[Fact]
+		public void FR018_LabelsComOsComentariosDasTeclas()
+		{
+			NovoProjeto("FR018");
+			GBL.Prj.ListComentCTTOUT.AddComent(new Coment(0x101, "F2", "tecla F2"));
+			using (var frm = new frmFR018())
+			{
+				Assert.Equal("F2", frm.Controls.OfType<Label>().Single(l => (string)l.Tag == "101").Text);
+				Assert.Equal("100", frm.Controls.OfType<Label>().Single(l => (string)l.Tag == "100").Text);
+			}
+		}
+
+		[Fact]
+		public void DirList_SobeUmNivelEConfirma_CancelaDeixaVazio()
+		{
+			string dir = NovoProjeto("DIR");
+			using (var frm = new frmDirList(dir))
+			{
+				frm.Show();
+				ListBox lst = frm.Controls.OfType<ListBox>().Single();
+				lst.SelectedItem = "..";
+				lst.Focus();
+				lst.GetType().GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(lst, new object[] { EventArgs.Empty });
+				((Button)Controle(frm, "Ok")).PerformClick();
+				Assert.Equal(Path.GetDirectoryName(dir), frm.NomeDir);
+			}
+			using (var frm = new frmDirList(dir))
+				Assert.Equal("", frm.NomeDir);
 		}
 	}
 }
