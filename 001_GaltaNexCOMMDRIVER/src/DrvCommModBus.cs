@@ -219,8 +219,8 @@ namespace GaltaNex.COMMDRIVER
             ntentcomm = 3; //3x tentativa de reconexao máxima
             comm = new System.IO.Ports.SerialPort();
             comm.DataReceived += new SerialDataReceivedEventHandler(comm_DataReceived);
-            // O Mono nunca gera DataReceived: lá a recepção é verificada por timer e entregue ao
-            // mesmo tratador.
+            // O Mono nunca gera DataReceived: lá, com a porta aberta, a recepção é verificada por
+            // timer e entregue ao mesmo tratador.
             if (Type.GetType("Mono.Runtime") != null)
             {
                 tmrPollRx = new System.Timers.Timer(10);
@@ -228,9 +228,8 @@ namespace GaltaNex.COMMDRIVER
                 tmrPollRx.Elapsed += delegate
                 {
                     try { if (comm.IsOpen && comm.BytesToRead > 0) comm_DataReceived(comm, null); }
-                    finally { tmrPollRx.Start(); }
+                    finally { if (comm.IsOpen) tmrPollRx.Start(); }
                 };
-                tmrPollRx.Start();
             }
         }
 
@@ -519,6 +518,7 @@ namespace GaltaNex.COMMDRIVER
             try
             {
                 comm.Open();
+                if (tmrPollRx != null) tmrPollRx.Start();
                 // Open throws on failure, so the else branch below is never reached and failures
                 // end in the catch.
                 fcommok = true;
