@@ -43,6 +43,15 @@ namespace BRAVIREX.Tests
 			return GBL.Prj.Ladder.GetLinhaLadder(n);
 		}
 
+		//linha com contato NA 005h e saída OUTP
+		static LinhaLadder LinhaContatoSaida(int endrsaida = 0x80)
+		{
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
+			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, endrsaida);
+			return l;
+		}
+
 		static int Pos<T>(LinhaLadder l)
 		{
 			int i = 0;
@@ -95,9 +104,7 @@ namespace BRAVIREX.Tests
 		public void Buffer_CompilaContatoSaidaEFimDaLadder()
 		{
 			NovoProjeto("BUF");
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x180);
+			LinhaContatoSaida(0x180);
 			byte[] b = Compila();
 			// LDC NA 005h = 05 0A; OUTP 180h = 80 43 (bits 8-9 do endereço no topo do opcode); KENDLADPLC
 			Assert.Equal(new byte[] { 0x05, 0x0A, 0x80, 0x43, 0xAA, 0x3F }, b.Take(6).ToArray());
@@ -107,9 +114,7 @@ namespace BRAVIREX.Tests
 		public void Buffer_SalvaUSUeTXT()
 		{
 			string dir = NovoProjeto("ARQ");
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			LinhaContatoSaida();
 			byte[] b = Compila();
 			string nome = Path.Combine(dir, "ARQ");
 			GBL.Prj.Buffer.SalvaArq(nome);
@@ -122,9 +127,7 @@ namespace BRAVIREX.Tests
 		public void Paralelo_EmVoltaDaSaida_CriaBobinaQueOBufferCompila()
 		{
 			NovoProjeto("PAR");
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			LinhaLadder l = LinhaContatoSaida();
 			GBL.Prj.Ladder.Cursor.PosLin = 3;
 			GBL.Prj.Ladder.InsereParalelo(-1);
 			Opc_OUT nova = (Opc_OUT)l.GetInstr(Pos<Opc_FPAR>(l) - 2);
@@ -138,9 +141,7 @@ namespace BRAVIREX.Tests
 		public void Paralelo_EmVoltaDoContato_DesenhaOInicioComAAlturaDeUmRamo()
 		{
 			NovoProjeto("PAR2");
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			LinhaLadder l = LinhaContatoSaida();
 			// cursor no nulo antes da saída: o início fica pendente, marcado com PAR2
 			GBL.Prj.Ladder.Cursor.PosLin = 2;
 			GBL.Prj.Ladder.InsereParalelo(-1);
@@ -166,9 +167,7 @@ namespace BRAVIREX.Tests
 		public void IHM_CampoDeTelaDeFuncao_VaiParaOBuffer()
 		{
 			NovoProjeto("IHM");
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			LinhaContatoSaida();
 			Tela tela = new Tela(GBL.Prj.Ihm.Modelo, Tela.TTipoTela.Funcao, "Funcao 0");
 			tela.AddCampo(new Campo(FuncaoCampo.TCodFuncCampo.CONTAD, Campo.TModo.WRITE, 2, 3, 4));
 			GBL.Prj.Ihm.AddTela(tela);
@@ -185,9 +184,7 @@ namespace BRAVIREX.Tests
 		public void ModeloComTelasPadrao_TelasEPresetsNoBuffer(cModeloCPU.TCodModeloCPU modelo)
 		{
 			NovoProjeto("PADRAO", modelo);
-			LinhaLadder l = NovaLinha();
-			GBL.Prj.Ladder.InsereContato(l, TCTTNANF.NA, 5);
-			GBL.Prj.Ladder.InsereSaida(l, TTipoOUT.OUTP, 0x80);
+			LinhaContatoSaida();
 			byte[] presets;
 			if (modelo == cModeloCPU.TCodModeloCPU.CORTESOLDA) { PadraoCorteSolda.InitTelas(); presets = PadraoCorteSolda.PresetsPadrao; }
 			else { PadraoMD30.InitTelas(); presets = PadraoMD30.PresetsPadrao; }
