@@ -151,6 +151,25 @@ namespace BRAVIREX.Tests
 		}
 
 		[Fact]
+		public void Paralelo_EmVoltaDoContato_CompilaOOrEAceitaUmTerceiroRamo()
+		{
+			NovoProjeto("OR");
+			LinhaLadder l = LinhaContatoSaida();
+			GBL.Prj.Ladder.Cursor.PosLin = 1;
+			GBL.Prj.Ladder.InsereParalelo(-1);
+			int ramo = Pos<Opc_PPAR>(l) + 2;
+			((Opc_CTT)l.GetInstr(ramo)).Endr = 8;
+			Assert.True(GBL.Prj.Ladder.VerifLinha(l));
+			// LDC NA 005h, ORC NA 008h = 08 0D, OUTP 080h
+			Assert.Equal(new byte[] { 0x05, 0x0A, 0x08, 0x0D, 0x80, 0x03, 0xAA, 0x3F }, Compila().Take(8).ToArray());
+			// P no contato do ramo: terceiro ramo, outro ORC (sem endereço: 3FFh)
+			GBL.Prj.Ladder.Cursor.PosLin = ramo;
+			GBL.Prj.Ladder.InsereParalelo(-1);
+			Assert.True(GBL.Prj.Ladder.VerifLinha(l));
+			Assert.Equal(new byte[] { 0x05, 0x0A, 0x08, 0x0D, 0xFF, 0xCD, 0x80, 0x03 }, Compila().Take(8).ToArray());
+		}
+
+		[Fact]
 		public void TrocaEndereco_DeContatoESaidaNaLinha()
 		{
 			NovoProjeto("TROCA");
@@ -230,6 +249,48 @@ namespace BRAVIREX.Tests
 					try { return Controle(c, texto); } catch (ArgumentException) { }
 			}
 			throw new ArgumentException(texto);
+		}
+
+		[Fact]
+		public void Comentarios_RemoveOComentarioDaLinhaSelecionada()
+		{
+			NovoProjeto("COMENT");
+			ListComentarios lista = GBL.Prj.ListComentCTTOUT;
+			lista.AddComent(new Coment(0x80, "MOTOR1", ""));
+			lista.AddComent(new Coment(0x01, "START", ""));
+			lista.AddComent(new Coment(0x02, "RESET", ""));
+			lista.AddComent(new Coment(0x141, "AUX", ""));
+			using (var frm = new frmComentEndr())
+			{
+				frm.Show();
+				ListView lst = (ListView)Controle(frm, "lstComentarios");
+				lst.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "RESET").Selected = true;
+				((Button)Controle(frm, "cmdRemove")).PerformClick();
+			}
+			Assert.Null(lista.GetComent(0x02));
+			Assert.Equal(3, lista.NumComents);
+			Assert.NotNull(lista.GetComent(0x80));
+		}
+
+		[Fact]
+		public void EnderecoHexa_DigitosSobreOsPlaceholdersSaoMantidos()
+		{
+			NovoProjeto("ENDR");
+			using (var frm = new Form())
+			{
+				TextEndrHexa txt = new TextEndrHexa();
+				frm.Controls.Add(txt);
+				txt.fMostraLetra = true;
+				txt.Opcode = TOpCode.OUT;
+				txt.ValHex = -1;
+				Assert.Equal("????", txt.Text);
+				txt.SelectionStart = 1;
+				// como o teclado: cada tecla escreve sobre o '?' da posição do cursor
+				var tecla = typeof(TextEndrHexa).GetMethod("TextEndrHexa_KeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				foreach (char c in "140")
+					tecla.Invoke(txt, new object[] { txt, new KeyPressEventArgs(c) });
+				Assert.Equal(0x140, txt.ValHex);
+			}
 		}
 
 		[Fact]

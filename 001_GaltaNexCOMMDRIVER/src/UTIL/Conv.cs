@@ -22,11 +22,13 @@ namespace GaltaNex.UTIL
 			return val.ToString("X8");
 		}
 
-		//hexa, 0 se vazio ou inválido
+		//hexa lido dígito a dígito onde está; caracter não hexa (o '?' do campo de endereço) vale 0
 		public static int CHexVal(string val)
 		{
-			int n;
-			return int.TryParse(val, System.Globalization.NumberStyles.HexNumber, null, out n) ? n : 0;
+			int n = 0;
+			foreach (char c in val.Trim())
+				n = n * 16 + (Uri.IsHexDigit(c) ? Uri.FromHex(c) : 0);
+			return n;
 		}
 
 		public static int CHexVal(char[] val)

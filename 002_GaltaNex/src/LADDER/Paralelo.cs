@@ -811,7 +811,7 @@ namespace GaltaNex.LADDER
 			{
 				case TOpCode.NULL:
                 {
-                    ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                    ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                     break;
                 }
 
@@ -835,7 +835,7 @@ namespace GaltaNex.LADDER
 							switch(instfimpar.OpCode)
 							{
 								case TOpCode.NULL:
-									ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+									ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
 									break;
 
 								case TOpCode.CTT:
@@ -845,7 +845,7 @@ namespace GaltaNex.LADDER
 									{
 									case TTipoCTT.LDC:
 									case TTipoCTT.ANDC:
-										ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+										ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
 										break;
 
 									default:
@@ -861,7 +861,7 @@ namespace GaltaNex.LADDER
 									switch(instfim2.OpCode)
 									{
 										case TOpCode.CTT:  
-											ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+											ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                             break;
 
                                         case TOpCode.OUT:
@@ -894,15 +894,15 @@ namespace GaltaNex.LADDER
 			                switch(instini.OpCode)
                             {
                                 case TOpCode.NULL:
-                                    ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                                    ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                     break;
 
                                 case TOpCode.CTT:
-                                    ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                                    ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                     break;
 
                                 case TOpCode.IPAR:
-                                     ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                                     ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                      break;
 
                                 case TOpCode.PPAR:
@@ -911,11 +911,11 @@ namespace GaltaNex.LADDER
                                      // turned into LDC and the PPAR is told through IncrORP.
                                      novo.IncrORP(linlad);
                                      ctt.Tipo = TTipoCTT.LDC;
-                                     ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                                     ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                      break;
 
                                 case TOpCode.FPAR:
-                                     ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+                                     ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                                      break;
 
                                 default:
@@ -933,7 +933,7 @@ namespace GaltaNex.LADDER
 
                 case TOpCode.FPAR:
                 {
-					ac2 = new Opc_CTT(TTipoCTT.LDC,(short)endr);
+					ac2 = new Opc_CTT(TTipoCTT.ORC,(short)endr);
                     break;
                 }
 

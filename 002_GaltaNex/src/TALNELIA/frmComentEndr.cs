@@ -202,7 +202,8 @@ namespace GaltaNex.TALNELIA
 		}
 
 		/// <summary>
-		/// The selected row index is passed straight to the list as its index.
+		/// The selected row index is passed straight to the list as its index: the rows are in
+		/// the list's order (PreencheListComentarios).
 		/// </summary>
 		private void DeletaComentario()
 		{
@@ -216,11 +217,12 @@ namespace GaltaNex.TALNELIA
 		}
 
 		/// <summary>
-		/// Rebuilds the rows from the current list. The Coment order is kept in the ListView, and
-		/// row indices are later used as list indices, so both orders must agree.
+		/// Rebuilds the rows from the current list, sorted by address first. The Coment order is
+		/// kept in the ListView, and row indices are later used as list indices, so both orders agree.
 		/// </summary>
 		private void PreencheListComentarios()
 		{
+			ListComentAtual.OrdenaCresc();
 			lstComentarios.Items.Clear();
 			string str;
 			foreach (Coment c in ListComentAtual)
@@ -235,7 +237,6 @@ namespace GaltaNex.TALNELIA
 				lvi.SubItems.Add(c.Descr);
 				lstComentarios.Items.Add(lvi);
 			}
-			lstComentarios.Sorting = System.Windows.Forms.SortOrder.Ascending;
 		}
 
 		private int IndiceSelComent()

@@ -692,7 +692,7 @@ namespace GaltaNex.TALNELIA
 				string s_formato = FuncoesCampos.GetFormato(CampoAtual.Funcao);
 				// The field must end before the last column. For example, with 20 columns at
 				// column 15, a 5-character format gives 20 >= 20 and is rejected.
-				if ((s_formato.Length+ncol) >= GBL.Prj.Ihm.Modelo.NumCol)
+				if ((s_formato.Length+CampoAtual.Coluna) >= GBL.Prj.Ihm.Modelo.NumCol)
 				{
                     GBL.Msg.MostraMsgOk("Posição do campo ultrapassa comprimento da linha !");
 					TelaAtual.DelCampo(nCampoAtual);
