@@ -27,7 +27,7 @@ namespace GaltaNex.UTIL
 		{
 			int n = 0;
 			foreach (char c in val.Trim())
-				n = n * 16 + (Uri.IsHexDigit(c) ? Uri.FromHex(c) : 0);
+				n = n * 16 + (cUtil.IsCharHex(c) ? Uri.FromHex(c) : 0);
 			return n;
 		}
 
