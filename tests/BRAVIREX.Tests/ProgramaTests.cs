@@ -21,6 +21,7 @@ namespace BRAVIREX.Tests
 			GBL.Msg = new Mensagem(GBL.Log);
 			GBL.Cfg.PathTalneLia = Directory.GetCurrentDirectory() + '\\';
 			GBL.Prj = new Projeto();
+			GBL.ArqProjIni = "";
 		}
 
 		static string NovoProjeto(string nome, cModeloCPU.TCodModeloCPU modelo = cModeloCPU.TCodModeloCPU.GENERICO)
@@ -270,6 +271,29 @@ namespace BRAVIREX.Tests
 			Assert.Null(lista.GetComent(0x02));
 			Assert.Equal(3, lista.NumComents);
 			Assert.NotNull(lista.GetComent(0x80));
+		}
+
+		[Fact]
+		public void LadderSemLinhas_ProcuraTrocaEConfiguraAbremSemErro()
+		{
+			NovoProjeto("VAZIO");
+			using (var frm = new frmPrincipal())
+			{
+				var comando = typeof(frmPrincipal).GetMethod("ComandosLadder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				foreach (string tag in new[] { "PROCENDR", "PROCTMRCTD", "CONFIG" })
+				{
+					// fecha cada diálogo modal que o comando abrir, e guarda o tipo
+					var abertos = new System.Collections.Generic.List<Type>();
+					using (var tmr = new Timer { Interval = 100 })
+					{
+						tmr.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { abertos.Add(f.GetType()); f.Close(); } };
+						tmr.Start();
+						comando.Invoke(frm, new object[] { tag });
+					}
+					Assert.NotEmpty(abertos);
+					Assert.DoesNotContain(typeof(frmMensagem), abertos);
+				}
+			}
 		}
 
 		[Fact]

@@ -1669,7 +1669,8 @@ namespace GaltaNex.TALNELIA
                 EscrNomeVersao(GBL.Prj.Nome);
                 VerifHabCmdProj();
 
-                return true;
+                // A redraw with the line status is asked for only when there is a line.
+                return (linhaatual >= 0);
             }
             else return false;
         }
@@ -1708,9 +1709,11 @@ namespace GaltaNex.TALNELIA
             if (GBL.Prj.fOK)
             {
                 GBL.Log.Msg= "ComandoProcTrocaEndereco";
-                ObjInstr m= GBL.Prj.Ladder.Cursor.Instr;
+                // With no line (linhaatual < 0) there is no instruction under the cursor, and the
+                // search starts from address 0, as in the default case.
+                ObjInstr m= (linhaatual >= 0) ? GBL.Prj.Ladder.Cursor.Instr : null;
                 int e;
-                switch (m.OpCode)
+                switch (m?.OpCode)
                 {
                     case TOpCode.CTT:
                         Opc_CTT ctt = (Opc_CTT)m;
@@ -1754,9 +1757,9 @@ namespace GaltaNex.TALNELIA
             if (GBL.Prj.fOK)
             {
                 GBL.Log.Msg= "ComandoProcTrocaTempCont";
-                ObjInstr m = GBL.Prj.Ladder.Cursor.Instr;
+                ObjInstr m = (linhaatual >= 0) ? GBL.Prj.Ladder.Cursor.Instr : null;
                 int e;
-                switch (m.OpCode)
+                switch (m?.OpCode)
                 {
                     case TOpCode.TMRCTD:
                         Opc_TMRCTD tmr= (Opc_TMRCTD)m;
