@@ -149,8 +149,8 @@ namespace GaltaNex.COMMDRIVER
                 OnMsg("Chamando Tel.: " + numtel);
                 // Espera Resposta do Modem !
                 int nring=0;
-                // Polls every 200 ms; BUSY, NO CARRIER and the like are only reported, so the loop
-                // keeps going until CONNECT arrives or fCancel is set.
+                // Polls every 200 ms; BUSY, NO CARRIER and the like are reported and end the call
+                // with false, otherwise the loop keeps going until CONNECT arrives or fCancel is set.
                 do
                 {
                     Delay(200);
@@ -162,6 +162,7 @@ namespace GaltaNex.COMMDRIVER
                         if (smsg.IndexOf("BUSY") > 0)
                         {
                             OnMsg("Linha Ocupada !!!");
+                            return false;
                         }
                         else
                             if (smsg.IndexOf("RING") > 0)
@@ -173,16 +174,19 @@ namespace GaltaNex.COMMDRIVER
                                 if (smsg.IndexOf("NO DIALTONE") > 0)
                                 {
                                     OnMsg("Sem Sinal de Linha");
+                                    return false;
                                 }
                                 else
                                     if (smsg.IndexOf("NO CARRIER") > 0)
                                     {
                                         OnMsg("Sem Portadora");
+                                        return false;
                                     }
                                     else
                                         if (smsg.IndexOf("NO ANSWER") > 0)
                                         {
                                             OnMsg("Sem Resposta !!");
+                                            return false;
                                         }
                                         else
                                             if (smsg.IndexOf("CONNECT") > 0)
