@@ -797,7 +797,7 @@ namespace GaltaNex.LADDER.DESENHA
 			}
 			else
 			{
-				Defs.grpLadder.DrawRectangle(cursor_pen, pinilindes.X - 18, pinilindes.Y - 49, pmax.X - 2, pinilindes.Y - 35);
+				Defs.grpLadder.DrawRectangle(cursor_pen, pinilindes.X - 18, pinilindes.Y - 49, pmax.X - 2, 14);
 			}
 		}
 		
