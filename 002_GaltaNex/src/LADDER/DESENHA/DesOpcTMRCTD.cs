@@ -69,8 +69,8 @@ namespace GaltaNex.LADDER.DESENHA
 			Defs.grpLadder.DrawString("EF: " + InstrTempCont.StrEfetivo(instr), Defs.mFont_M, Defs.mBrush_M, (float)mes.X + 14, (float)mes.Y + 38);
 			// The labels on the left edge sit on their input lines and the ones on the right edge
 			// on their output lines, each raised 7 px to centre the text.
-			Defs.grpLadder.DrawString("H" ,Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + 1,(float)instr.posY_CD - 7);
-			Defs.grpLadder.DrawString("CD",Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + 1,(float)instr.posY_H - 7);
+			Defs.grpLadder.DrawString("H" ,Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + 1,(float)instr.posY_H - 7);
+			Defs.grpLadder.DrawString("CD",Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + 1,(float)instr.posY_CD - 7);
 			Defs.grpLadder.DrawString("D" ,Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + instr.Width - 10,(float)instr.posY_D - 7);
 			Defs.grpLadder.DrawString("A" ,Defs.mFont_Des,Defs.mBrush_Des,(float)mes.X + instr.Width - 10,(float)instr.posY_A - 7);
 			//----------------
