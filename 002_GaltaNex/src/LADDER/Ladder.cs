@@ -94,12 +94,12 @@ namespace GaltaNex.LADDER
       nlinlad.AddInstr(new Opc_NULL(TTipoNull.INILIN));
 
       int npos;
-      // When nlin is at or past the end, the position is nlin - 1. Example with 3 lines and nlin =
-      // 3: the new line goes in at index 2.
+      // When nlin is at or past the end, the new line is appended after the last one. Example
+      // with 3 lines and nlin = 3: the new line goes in at index 3.
       if (nlin>=NumLinhas)
       {
         // Coloca no final
-        npos = nlin - 1;
+        npos = NumLinhas;
       }
       else
       {
@@ -1292,7 +1292,7 @@ namespace GaltaNex.LADDER
                         switch (obji3.OpCode)
                         {
                           case TOpCode.IPAR:
-                          case TOpCode.FPAR:
+                          case TOpCode.FPAR: break;
                           case TOpCode.CTT:
                             ctt3 = (Opc_CTT) obji3;
                             ctt3.Tipo = TTipoCTT.ANDC;
@@ -1916,7 +1916,7 @@ namespace GaltaNex.LADDER
                 ppar2 = (Opc_PPAR) linlad.GetInstr(pos_fim);
                 if (pos_ini > 0)
                 {
-                  ppar2.PosPPAR = pos_ini;
+                  ppar2.PosPPAI = pos_ini;
                 }
                 else
                 {
