@@ -254,6 +254,7 @@ namespace GaltaNex.LADDER
                         switch (ctt.Tipo)
                         {
                             case LDEFS.TTipoCTT.ANDC:
+                            case LDEFS.TTipoCTT.ORC:
                                 fxldc = false;
                                 fim = true;
                                 break;
