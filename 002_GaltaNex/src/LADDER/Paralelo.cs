@@ -192,10 +192,15 @@ namespace GaltaNex.LADDER
                                                 // jumps to that branch's FPAR and the new branch
                                                 // spans the whole existing one.
                                                 posini = crs.PosLin-2;
-                                                // instrant can be IPAR or PPAR here, and this cast
-                                                // assumes it is an IPAR.
-                                                Opc_IPAR ipar = (Opc_IPAR)instrant;
-                                                crs.PosLin = ipar.PosFPAR;
+                                                // instrant can be IPAR or PPAR here; both hold the
+                                                // FPAR position.
+                                                if (instrant.OpCode == TOpCode.PPAR)
+                                                    crs.PosLin = ((Opc_PPAR)instrant).PosFPAR;
+                                                else
+                                                {
+                                                    Opc_IPAR ipar = (Opc_IPAR)instrant;
+                                                    crs.PosLin = ipar.PosFPAR;
+                                                }
                                                 break;
                                             }
 
@@ -1351,13 +1356,14 @@ namespace GaltaNex.LADDER
         }
 
         /// <summary>
-        /// Drops a pending branch; the start cell is assumed to hold the NULL marked by
-        /// IniParalelo.
+        /// Drops a pending branch; the start cell may hold the NULL or PPAR marked by
+        /// IniParalelo, or an unmarked IPAR.
         /// </summary>
         public void Cancela()
         { 
-                 Opc_NULL t = (Opc_NULL)linlad.GetInstr(posini);
-                 t.RESParalelo();
+                 ObjInstr instr = (ObjInstr)linlad.GetInstr(posini);
+                 if (instr.OpCode == TOpCode.NULL) ((Opc_NULL)instr).RESParalelo();
+                 else if (instr.OpCode == TOpCode.PPAR) ((Opc_PPAR)instr).RESParalelo();
                  fativo = false;
         }
 
