@@ -59,6 +59,7 @@ namespace GaltaNex.TALNELIA
 			catch (Exception ex)
 			{
 				MessageBox.Show("Erro SalvaPrj HEADER: " + ex.Message);
+				throw;
 			}
 		} // SalvaPrj
 
