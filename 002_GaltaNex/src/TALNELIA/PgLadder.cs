@@ -945,6 +945,7 @@ namespace GaltaNex.TALNELIA
                     f.Close();						
                 }
                 GBL.Msg.MostraErro("Salva PGL - " + msgErro, e);
+                return;
             }
             
             wr = null;
@@ -1067,6 +1068,11 @@ namespace GaltaNex.TALNELIA
                 GBL.Prj.fOK = false;
                 GBL.Msg.MostraMsgOk("Este não é um Arquivo PGL válido...Erro: " + e.Message);
                 return false;
+            }
+            finally
+            {
+                rd.Close();
+                f.Close();
             }
             if (lerok)
                 return true;
