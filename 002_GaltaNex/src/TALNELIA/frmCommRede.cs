@@ -274,6 +274,9 @@ namespace GaltaNex.TALNELIA {
             if (!cmdNovo.Enabled) return;
             fpreenche = true;
             LimpaCampos();
+            coment_local = null;
+            coment_remoto = null;
+            coment_flag = null;
             cmdNovo.Enabled = false;
             fnovo = true;
             txtNumNo.Focus();
@@ -287,7 +290,7 @@ namespace GaltaNex.TALNELIA {
             //
             if (!fnovo && a_commrede_sel == null) fnovo = true;
             //
-            cCommRede comm = fnovo ? new cCommRede() : a_commrede_sel;
+            cCommRede comm = new cCommRede();
             comm.NumNo = Conv.CHexVal(txtNumNo.Text);
             // If lstTipo has no selection, SelectedIndex is -1 and this indexer throws.
             comm.Tipo = arl_tipocommrede[lstTipo.SelectedIndex];
@@ -395,6 +398,13 @@ namespace GaltaNex.TALNELIA {
             //
             //SE FOR NOVO COMANDO
             if (fnovo) GBL.Prj.ListCommRede.Add(comm);
+            else {
+                a_commrede_sel.NumNo = comm.NumNo;
+                a_commrede_sel.Tipo = comm.Tipo;
+                a_commrede_sel.EndrLocal = comm.EndrLocal;
+                a_commrede_sel.strEndrRemoto = comm.strEndrRemoto;
+                a_commrede_sel.strEndrFlag = comm.strEndrFlag;
+            }
             //
             FimEdit();
             // Rebuilding the list resets the list box selection, so the fields are cleared while
@@ -438,13 +448,14 @@ namespace GaltaNex.TALNELIA {
             }
         }
         void frmCommRede_FormClosing(object sender, FormClosingEventArgs e) {
-            // Saving from here can stop at a validation message. The form still closes, and that
-            // edit is lost.
+            // Saving from here can stop at a validation message. The form then stays open, so
+            // that edit is kept.
             if (fedit) {
                 switch (GBL.Msg.MostraMsgSimNaoCancel("Deseja salvar as alterações efetuadas no projeto ?")) {
                     case Mensagem.TMsgResp.OK:
                     case Mensagem.TMsgResp.SIM:
                         Salva();
+                        if (fedit) e.Cancel = true;
                         break;
                     case Mensagem.TMsgResp.CANCEL:
                         e.Cancel = true;
