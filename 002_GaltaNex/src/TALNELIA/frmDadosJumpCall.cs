@@ -254,8 +254,7 @@ namespace GaltaNex.TALNELIA {
 			// Precondition: the instruction at posInstr must be an Opc_JMPCALL, or this cast
 			// throws.
 			Opc_JMPCALL j = (Opc_JMPCALL) linlad.GetInstr(posInstr);
-			// RET and RETC have no case here, so no button is checked for them and t_jmpcall stays
-			// at its JMPC default.
+			// Each type checks its own button, so t_jmpcall is set by CheckedChanged.
 			switch (j.Tipo) {
 				case TJmpCall.JMP:
 					opcJMP.Checked = true;
@@ -272,6 +271,14 @@ namespace GaltaNex.TALNELIA {
 				case TJmpCall.CALLC:
 					opcCALLC.Checked = true;
 					opcCALLC.Focus();
+					break;
+				case TJmpCall.RET:
+					opcRET.Checked = true;
+					opcRET.Focus();
+					break;
+				case TJmpCall.RETC:
+					opcRETC.Checked = true;
+					opcRETC.Focus();
 					break;
 			}
 			nlabel = j.nLabel;
