@@ -145,6 +145,7 @@ namespace GaltaNex.TALNELIA
 		}
 		private void lstLadders_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (lstLadders.SelectedIndex < 0) return;
 			lad = (GaltaNex.LADDER.Ladder)GBL.Prj.Ladders[lstLadders.SelectedIndex];
 			txtNLad.Text = lad.nLad.ToString();
 		}
