@@ -147,11 +147,13 @@ namespace GaltaNex.TALNELIA
 		}
 		public void VerifFinaliza()
 		{	
-			// nLabel is written only while the checkbox is ticked, so clearing the box leaves the
-			// stored label as it was.
+			// nLabel takes the typed value while the checkbox is ticked, and -1 (no label) when it
+			// is cleared.
 			linlad.Descr = txtDescr.Text.Trim();
 			if(opcLabel.Checked)
 				linlad.nLabel = Conv.CInt(txtLabel.Text.Trim());
+			else
+				linlad.nLabel = -1;
 		}
 		private void frmDadosContato_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
