@@ -414,7 +414,7 @@ namespace GaltaNex.TALNELIA
 									case TTipoOUT.MONU:
 									case TTipoOUT.MOND:
 									case TTipoOUT.FLIP:
-										fOK = false;	// da erro de endereco ja em uso
+										fOK = (nLinhaExistente == this.nlinha);	// da erro de endereco ja em uso em outra linha
 										break;
 									case TTipoOUT.OSET:
 									case TTipoOUT.ORST:
