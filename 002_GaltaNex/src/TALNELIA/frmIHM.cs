@@ -646,6 +646,12 @@ namespace GaltaNex.TALNELIA
             if (fok)
                 s_nomeinsert += "_1";
 
+            if (ftextalt)
+            {
+                TelaAtual.Texto = MontaTelaLinhas();
+                ftextalt        = false;
+            }
+
             // The new screen's index is given by the caller's position math. GetTela(posIns) reads
             // back the same screen so the editor shows it.
             GBL.Prj.Ihm.InsertTela(new Tela(GBL.Prj.Ihm.Modelo, tipo, s_nomeinsert), posIns);
@@ -713,6 +719,8 @@ namespace GaltaNex.TALNELIA
             if (TelaAtual.TipoTela != Tela.TTipoTela.Funcao) return;
 
             if (TelaAtual.NumCampos == 0) return;
+
+            if (nCampoAtual >= TelaAtual.NumCampos) nCampoAtual = TelaAtual.NumCampos - 1;
 
             // The field's characters are blanked before the field is removed, because
             // LimpaCampoTela reads the field's position and format from the model.
@@ -1020,7 +1028,8 @@ namespace GaltaNex.TALNELIA
                 break;
                 
                 case Keys.Delete:
-                    DeletaCampodaTela();
+                    if (!pnTela.ContainsFocus)
+                        DeletaCampodaTela();
                 break;
 
                 case Keys.Escape:
@@ -1130,7 +1139,8 @@ namespace GaltaNex.TALNELIA
 					else
 						if (nlin < (num_txtlin-1))
 				{
-					AltCharLin(nlin,ncol,' ');
+					if (ncol < GBL.Prj.Ihm.Modelo.NumCol)
+						AltCharLin(nlin,ncol,' ');
 					nlin ++;
 					ncol = 0;
 					AltCursorTela();
@@ -1247,7 +1257,8 @@ namespace GaltaNex.TALNELIA
 					return;
 				}
 
-                TelaAtual.Nome             = e.Label;
+                if (e.Label != null)
+                    TelaAtual.Nome         = e.Label;
 				cmdInsTela.Enabled		   = true;
                 cmdDelTela.Enabled         = true;
                 cmdDelCampo.Enabled        = true;
@@ -1272,7 +1283,7 @@ namespace GaltaNex.TALNELIA
             }
             
             // The buttons stay disabled while a label is being edited. AfterLabelEdit turns them
-            // back on only when a rename is accepted.
+            // back on unless the new name duplicates an existing one.
             cmdInsTela.Enabled      = false;
             cmdDelTela.Enabled      = false;
             cmdDelCampo.Enabled     = false;
