@@ -263,6 +263,7 @@ namespace GaltaNex.TALNELIA
 					{
 						nl = nlinlad - 1;
 						nlinlad = n;
+						if (nl <= n) fsair = true;
 					}
 					else fsair = true;
 
