@@ -30,6 +30,7 @@ namespace GaltaNex.TALNELIA
 
 		bool fcommok;					// Flag de comunicao OK
 		bool fcancel;
+		bool fenviando;	// Transmissao em andamento
 		string nomearq;	// Nome do Arquivo
 		int nportcomm;	// Porta de comunicacao
 		Buffer buf;	// Buffer a ser Enviado
@@ -340,10 +341,16 @@ namespace GaltaNex.TALNELIA
 			// Desabilita o Timer
 			tmrEnvia.Enabled = false;
 
-			if (f_modbus){
-				EnviaBufferCommModBus();
-			} else {
-				EnviaBufferComm();
+			if (fenviando) return;
+			fenviando = true;
+			try {
+				if (f_modbus){
+					EnviaBufferCommModBus();
+				} else {
+					EnviaBufferComm();
+				}
+			} finally {
+				fenviando = false;
 			}
 		}
 
@@ -357,11 +364,7 @@ namespace GaltaNex.TALNELIA
 					break;
 				// Return starts a new full send from position 0, using the same path as the timer.
 				case Keys.Return:
-					if (f_modbus){
-				        EnviaBufferCommModBus();
-			        } else {
-				        EnviaBufferComm();
-			        }
+					tmrEnvia_Tick(sender, e);
 					break;
 			}
 		}
