@@ -62,6 +62,19 @@ namespace BRAVIREX.Tests
 
 		static T Instr<T>(LinhaLadder l) { return (T)l.GetInstr(Pos<T>(l)); }
 
+		//fecha cada diálogo modal aberto durante a ação, e devolve os tipos
+		static System.Collections.Generic.List<Type> FechaDialogos(Action acao)
+		{
+			var abertos = new System.Collections.Generic.List<Type>();
+			using (var tmr = new Timer { Interval = 100 })
+			{
+				tmr.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { abertos.Add(f.GetType()); f.Close(); } };
+				tmr.Start();
+				acao();
+			}
+			return abertos;
+		}
+
 		static byte[] Compila()
 		{
 			Assert.True(GBL.Prj.Buffer.Preenche());
@@ -99,6 +112,12 @@ namespace BRAVIREX.Tests
 			Assert.Equal(3, tmr.Endr);
 			Assert.Equal(25, tmr.Preset);
 			Assert.Equal("CONT1", GBL.Prj.ListComentTMRCTD.GetComent(3).Tag);
+
+			// uma gravação que falha deixa o projeto por salvar
+			GBL.Prj.fAlterado = true;
+			GBL.Prj.Opcoes.DiretorioProjeto = Path.Combine(dir, "nao-existe");
+			Assert.Equal(new[] { typeof(frmMensagem) }, FechaDialogos(() => ArqPrj.Salva(false, false)));
+			Assert.True(GBL.Prj.fAlterado);
 		}
 
 		[Fact]
@@ -168,6 +187,12 @@ namespace BRAVIREX.Tests
 			GBL.Prj.Ladder.InsereParalelo(-1);
 			Assert.True(GBL.Prj.Ladder.VerifLinha(l));
 			Assert.Equal(new byte[] { 0x05, 0x0A, 0x08, 0x0D, 0xFF, 0xCD, 0x80, 0x03 }, Compila().Take(8).ToArray());
+			// P no início do paralelo fica pendente, e Esc o cancela
+			GBL.Prj.Ladder.Cursor.PosLin = Pos<Opc_IPAR>(l);
+			GBL.Prj.Ladder.InsereParalelo(-1);
+			Assert.True(GBL.Prj.Ladder.Paralelo.fAtivo);
+			GBL.Prj.Ladder.Paralelo.Cancela();
+			Assert.False(GBL.Prj.Ladder.Paralelo.fAtivo);
 		}
 
 		[Fact]
@@ -282,14 +307,7 @@ namespace BRAVIREX.Tests
 				var comando = typeof(frmPrincipal).GetMethod("ComandosLadder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 				foreach (string tag in new[] { "PROCENDR", "PROCTMRCTD", "CONFIG" })
 				{
-					// fecha cada diálogo modal que o comando abrir, e guarda o tipo
-					var abertos = new System.Collections.Generic.List<Type>();
-					using (var tmr = new Timer { Interval = 100 })
-					{
-						tmr.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { abertos.Add(f.GetType()); f.Close(); } };
-						tmr.Start();
-						comando.Invoke(frm, new object[] { tag });
-					}
+					var abertos = FechaDialogos(() => comando.Invoke(frm, new object[] { tag }));
 					Assert.NotEmpty(abertos);
 					Assert.DoesNotContain(typeof(frmMensagem), abertos);
 				}
@@ -336,6 +354,17 @@ namespace BRAVIREX.Tests
 			Assert.Equal(120, tmr.Preset);
 			Assert.Equal("contagem", GBL.Prj.ListComentTMRCTD.GetComent(0).Descr);
 			Assert.True(GBL.Prj.Ladder.fAlterado);
+		}
+
+		[Fact]
+		public void DialogoJumpCall_RetContinuaRet()
+		{
+			NovoProjeto("RET");
+			LinhaLadder l = NovaLinha();
+			GBL.Prj.Ladder.InsereJumpCall(l, TJmpCall.RET, 0);
+			using (var frm = new frmDadosJumpCall(l, Pos<Opc_JMPCALL>(l)))
+				frm.VerifFinaliza();
+			Assert.Equal(TJmpCall.RET, Instr<Opc_JMPCALL>(l).Tipo);
 		}
 
 		[Fact]
