@@ -5,4 +5,4 @@
 set -e
 aqui=$(cd "$(dirname "$0")" && pwd)
 gcc -shared -fPIC -o "$aqui/ptyioctl.so" "$aqui/ptyioctl.c" -ldl
-exec python3 "$aqui/clp.py" --dir "$aqui/../002_GaltaNex/bin/Debug/net48" "$@"
+exec python3 "$aqui/clp.py" --dir "$aqui/../GaltaNex/bin/Debug/net48" "$@"
