@@ -641,9 +641,9 @@ namespace GaltaNex.COMMDRIVER.SIMULA
                     break;
                 case 7:
                     {
-                        // nRegs is replaced by the byte count over 2. Each data byte is then
-                        // stored as its own Val_Regs entry, so only the first half of the data
-                        // bytes are stored. The rest go through the CRC branch below.
+                        // nRegs is replaced by the byte count over 2. DrvCommModBus sends one
+                        // data byte per register after a count of 2 per register, so this is the
+                        // number of data bytes, and each is stored as its own Val_Regs entry.
                         ADU_Rx.nRegs = btrx / 2;
                         cregread = 0;
                         fbtl = false;

@@ -6,8 +6,8 @@ using GaltaNex.UTIL;
 
 namespace GaltaNex.TALNELIA {
 	/// <summary>
-	/// Reusable message box; the answer is read from fOk/fSim/fNao/fCancel after Mostra or
-	/// MostraSimNao returns.
+	/// Message box, made new by Mensagem for each message; the answer is read from
+	/// fOk/fSim/fNao/fCancel after Mostra or MostraSimNao returns.
 	/// </summary>
 	public class frmMensagem : System.Windows.Forms.Form {
 		public Button cmdOk,
