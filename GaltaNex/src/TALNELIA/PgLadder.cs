@@ -1050,9 +1050,6 @@ namespace GaltaNex.TALNELIA
 
                 } while (!(fendprj | !lerok));
 
-                rd.Close();
-                f.Close();
-
                 // The first ladder becomes the active one. This assumes the file held at least one
                 // LADDER section; with none, indexing [0] throws and is reported as an invalid
                 // file.
