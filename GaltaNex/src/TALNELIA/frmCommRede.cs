@@ -398,13 +398,7 @@ namespace GaltaNex.TALNELIA {
             //
             //SE FOR NOVO COMANDO
             if (fnovo) GBL.Prj.ListCommRede.Add(comm);
-            else {
-                a_commrede_sel.NumNo = comm.NumNo;
-                a_commrede_sel.Tipo = comm.Tipo;
-                a_commrede_sel.EndrLocal = comm.EndrLocal;
-                a_commrede_sel.strEndrRemoto = comm.strEndrRemoto;
-                a_commrede_sel.strEndrFlag = comm.strEndrFlag;
-            }
+            else GBL.Prj.ListCommRede[rsel] = comm;
             //
             FimEdit();
             // Rebuilding the list resets the list box selection, so the fields are cleared while
