@@ -661,8 +661,8 @@ namespace GaltaNex.COMMDRIVER
             ADU_Tx.CRC = ADU_Tx.CalcCRC();
             ADU_Tx.Buff[6] = Lsb(ADU_Tx.CRC);
             ADU_Tx.Buff[7] = Msb(ADU_Tx.CRC);
-            // ADU_Rx.nBytesResp is not set here, so the expected length left by the previous
-            // request applies to this reply.
+            // The reply echoes the 8-byte request.
+            ADU_Rx.nBytesResp = 8;
             return TransmiteADU();
         }
 

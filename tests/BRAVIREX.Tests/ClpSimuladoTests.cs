@@ -1,7 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using GaltaNex.COMMDRIVER;
+using GaltaNex.LADDER;
+using GaltaNex.LADDERDEFS;
+using GaltaNex.TALNELIA;
 using GaltaNex.UTIL;
 using Xunit;
 
@@ -48,6 +55,8 @@ namespace BRAVIREX.Tests
 		[Fact]
 		public void EscritaSimples_LidaDeVolta()
 		{
+			// o eco de 8 bytes completa a resposta mesmo depois de uma leitura longa
+			Assert.True(drv.ReadMultipleRegisters(0x8000, 10), drv.MsgErr);
 			Assert.True(drv.WriteSingleRegister(0x7FFF - 2, 0x55), drv.MsgErr);
 			Assert.True(drv.ReadMultipleRegisters(0x7FFF - 2, 1), drv.MsgErr);
 			Assert.Equal(0x55, drv.ADU_Rx.Val_Regs[0]);
@@ -61,6 +70,41 @@ namespace BRAVIREX.Tests
 			Assert.True(drv.WriteMultipleRegisters(0x8000, buf), drv.MsgErr);
 			byte[] mem = File.ReadAllBytes(dump);
 			Assert.Equal(buf.Buf, new ArraySegment<byte>(mem, 0x8000, 16));
+		}
+
+		[Fact]
+		public void Monitoracao_MostraPresetEEfetivoDoTimer()
+		{
+			// T00: preset em 1024, efetivo em 15648, em BCD
+			Assert.True(drv.WriteSingleRegister(1024, 0x0123), drv.MsgErr);
+			Assert.True(drv.WriteSingleRegister(15648, 0x0045), drv.MsgErr);
+			drv.FechaPortComm();
+			ProgramaTests.NovoProjeto("MONIT");
+			GBL.Prj.Opcoes = new Opcoes(1, KPORTA, 9600, 300, 100, "");
+			LinhaLadder l = ProgramaTests.NovaLinha();
+			GBL.Prj.Ladder.InsereTimer(l, TTmrCtd.TMRUP100, 0, 0, 0);
+			Opc_TMRCTD tmr = (Opc_TMRCTD)l.GetInstr(ProgramaTests.Pos<Opc_TMRCTD>(l));
+			var threads = new List<Thread>();
+			using (var frm = new frmPrincipal())
+			{
+				frm.Show();
+				BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+				typeof(frmPrincipal).GetField("linhaatual", bf).SetValue(frm, 0);
+				// a ladder é redesenhada na thread da tela, não na de monitoração
+				((Control)typeof(frmPrincipal).GetField("pctLadder", bf).GetValue(frm)).Invalidated += (s, e) => threads.Add(Thread.CurrentThread);
+				var monitora = (ToolBarButton)typeof(frmPrincipal).GetField("MONITORA", bf).GetValue(frm);
+				var comando = typeof(frmPrincipal).GetMethod("ComandoMonitora", bf);
+				monitora.Pushed = true;
+				comando.Invoke(frm, null);
+				var t = Stopwatch.StartNew();
+				while (tmr.Efetivo != 45 && t.ElapsedMilliseconds < 5000) Application.DoEvents();
+				monitora.Pushed = false;
+				comando.Invoke(frm, null);
+			}
+			Assert.Equal(123, tmr.Preset);
+			Assert.Equal(45, tmr.Efetivo);
+			Assert.NotEmpty(threads);
+			Assert.All(threads, th => Assert.Same(Thread.CurrentThread, th));
 		}
 
 		[Fact]

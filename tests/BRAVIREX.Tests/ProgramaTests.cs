@@ -24,7 +24,7 @@ namespace BRAVIREX.Tests
 			GBL.ArqProjIni = "";
 		}
 
-		static string NovoProjeto(string nome, cModeloCPU.TCodModeloCPU modelo = cModeloCPU.TCodModeloCPU.GENERICO)
+		internal static string NovoProjeto(string nome, cModeloCPU.TCodModeloCPU modelo = cModeloCPU.TCodModeloCPU.GENERICO)
 		{
 			GBL.Prj.Inicializa(nome);
 			string dir = Path.Combine(Path.GetTempPath(), "bravirex-" + Guid.NewGuid().ToString("N"));
@@ -38,7 +38,7 @@ namespace BRAVIREX.Tests
 			return dir;
 		}
 
-		static LinhaLadder NovaLinha()
+		internal static LinhaLadder NovaLinha()
 		{
 			int n = GBL.Prj.Ladder.InsereLinhaApos(GBL.Prj.Ladder.NumLinhas - 1);
 			return GBL.Prj.Ladder.GetLinhaLadder(n);
@@ -53,7 +53,7 @@ namespace BRAVIREX.Tests
 			return l;
 		}
 
-		static int Pos<T>(LinhaLadder l)
+		internal static int Pos<T>(LinhaLadder l)
 		{
 			int i = 0;
 			while (!(l.GetInstr(i) is T)) i++;
@@ -280,7 +280,7 @@ namespace BRAVIREX.Tests
 		[Fact]
 		public void Comentarios_RemoveOComentarioDaLinhaSelecionada()
 		{
-			NovoProjeto("COMENT");
+			string dir = NovoProjeto("COMENT");
 			ListComentarios lista = GBL.Prj.ListComentCTTOUT;
 			lista.AddComent(new Coment(0x80, "MOTOR1", ""));
 			lista.AddComent(new Coment(0x01, "START", ""));
@@ -296,6 +296,32 @@ namespace BRAVIREX.Tests
 			Assert.Null(lista.GetComent(0x02));
 			Assert.Equal(3, lista.NumComents);
 			Assert.NotNull(lista.GetComent(0x80));
+
+			using (var frm = new frmComentEndr())
+			{
+				frm.Show();
+				// o novo comentário propõe o endereço livre 002h, não 001h, que está em uso
+				((Button)Controle(frm, "cmdNovo")).PerformClick();
+				Assert.Equal(0x02, ((TextEndrHexa)Controle(frm, "txtEndr")).ValHex);
+
+				// importado com a aba Mem/Com à vista, o CSV vai para os contatos com a sua aba
+				TabControl abas = (TabControl)Controle(frm, "tabComents");
+				abas.SelectedIndex = abas.TabCount - 1;
+				string csv = Path.Combine(dir, "IMP.CSV");
+				File.WriteAllText(csv, "1A,PB1,Partida\r\n");
+				using (var tmr = new Timer { Interval = 200 })
+				{
+					// escreve o nome no diálogo de arquivo e o abre; fecha a mensagem do fim
+					tmr.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+						if (f is frmMensagem) f.Close();
+						else { f.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = csv; ((Button)Controle(f, "Open")).PerformClick(); } };
+					tmr.Start();
+					((Button)Controle(frm, "cmdImportar")).PerformClick();
+				}
+				Assert.Equal("CTTOUT", abas.SelectedTab.Tag);
+			}
+			Assert.Equal("PB1", lista.GetComent(0x1A).Tag);
+			Assert.Equal(4, lista.NumComents);
 		}
 
 		[Fact]

@@ -1346,7 +1346,7 @@ namespace GaltaNex.TALNELIA
             lstInstr.BeginUpdate();
             lstInstr.Items.Clear();
 
-            if (linhaatual < 0) return;
+            if (linhaatual < 0) { lstInstr.EndUpdate(); return; }
             LinhaLadder lin = GBL.Prj.Ladder.GetLinhaLadder(linhaatual);
             foreach (ObjInstr instr in lin)
             {
@@ -1385,6 +1385,9 @@ namespace GaltaNex.TALNELIA
             // This is raised by the driver when a request ends. If monitoring has already been
             // switched off, a late reply is ignored so it cannot touch instr_monit or repaint.
             if (!fmonit) return;
+            // The driver raises this on the monitoring thread, which waits here while the reply
+            // is handled on the screen's thread, the one that owns the controls it repaints.
+            if (InvokeRequired) { Invoke(new DrvCommModBus.FinalCommHandler(Monitora_FinalComm)); return; }
             if (drvcomm.fCommErr)
             {
                 nerr++;
@@ -1434,9 +1437,9 @@ namespace GaltaNex.TALNELIA
                         // Timer and counter registers hold BCD, so the value is converted before
                         // comparing. For example, a raw 0x0123 becomes 123.
                         n = Conv.CBcdInt(n);
-                        // cendr has already been advanced past the address whose read just
-                        // finished. A reply for the first timer address therefore arrives with
-                        // cendr at 1 or higher, and the case labels depend on that ordering.
+                        // The driver raises FinalComm before ReadMultipleRegisters returns, so
+                        // cendr is still the index of the address just read: 0 for Preset, 1 for
+                        // Efetivo.
                         switch (cendr)
                         {
                             case 0:
@@ -1540,8 +1543,8 @@ namespace GaltaNex.TALNELIA
         //---------------------------------------------------------------------------
         private void MonitoraOnLine() 
         {
-            // This runs on a background thread, yet it sets instr_monit, Endr and cendr, which
-            // Monitora_FinalComm reads when each request finishes.
+            // This runs on a background thread. It sets instr_monit, Endr and cendr, which
+            // Monitora_FinalComm reads on the screen's thread while this one waits for it.
             int nins=0;
             finit = true;
             nerr = 0;

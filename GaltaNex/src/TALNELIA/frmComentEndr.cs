@@ -179,6 +179,7 @@ namespace GaltaNex.TALNELIA
 						endr_livre = true;
 						break;
 					}
+					endr = endr_lido;
 				}
 				if(!endr_livre)
 				{
@@ -445,7 +446,8 @@ namespace GaltaNex.TALNELIA
 		}
 
 		/// <summary>
-		/// Imports a CSV into the contact list only, whatever tab is shown. Each data line is
+		/// Imports a CSV into the contact list only: the contacts tab is shown first, so the
+		/// fields and the list follow that kind whatever tab was shown. Each data line is
 		/// address,tag,description. Everything after the second comma is the description, so
 		/// "1A,PB1,Start, main" gives address 0x1A, tag "PB1" and description "Start, main".
 		/// </summary>
@@ -464,6 +466,7 @@ namespace GaltaNex.TALNELIA
 				default:
 					GBL.Log.Msg = "Arquivo : " + ImportarArq.FileName;
 					string strFile = ImportarArq.FileName;
+					tabComents.SelectedTab = tabCTTOUT;
 					ListComentAtual = GBL.Prj.ListComentCTTOUT;
 					try
 					{
