@@ -93,13 +93,14 @@ namespace BRAVIREX.Tests
 				// a ladder é redesenhada na thread da tela, não na de monitoração
 				((Control)typeof(frmPrincipal).GetField("pctLadder", bf).GetValue(frm)).Invalidated += (s, e) => threads.Add(Thread.CurrentThread);
 				var monitora = (ToolBarButton)typeof(frmPrincipal).GetField("MONITORA", bf).GetValue(frm);
-				var comando = typeof(frmPrincipal).GetMethod("ComandoMonitora", bf);
+				// como o clique no botão da barra: ele se alterna e manda a sua Tag
+				var comando = typeof(frmPrincipal).GetMethod("ComandosLadder", bf);
 				monitora.Pushed = true;
-				comando.Invoke(frm, null);
+				comando.Invoke(frm, new object[] { "MONITORA" });
 				var t = Stopwatch.StartNew();
 				while (tmr.Efetivo != 45 && t.ElapsedMilliseconds < 5000) Application.DoEvents();
 				monitora.Pushed = false;
-				comando.Invoke(frm, null);
+				comando.Invoke(frm, new object[] { "MONITORA" });
 			}
 			Assert.Equal(123, tmr.Preset);
 			Assert.Equal(45, tmr.Efetivo);
